@@ -1,6 +1,5 @@
 using System;
 using System.Data.OleDb;
-using BelneLia.BatchPlus.Common;
 using BelneLia.BatchPlus.Material.Query;
 
 namespace BelneLia.BatchPlus

@@ -1,143 +1,18 @@
-using System;
-using BelneLia.BatchPlus.Interfaces;
 using BelneLia.BatchPlus.Material.Query;
-using System.Data.OleDb;
-using System.Collections;
 
 namespace BelneLia.BatchPlus
 {
-    public class MaterialDatabaseManager : IDatabaseManager
+    public class MaterialDatabaseManager : DatabaseManager
     {
-        private Hashtable m_hashTablePropertySet;
-        private OleDbConnection m_oleConnection;
-        private OleDbTransaction m_oleTransaction;
         public MaterialDatabaseManager()
         {
-            m_hashTablePropertySet = new System.Collections.Hashtable();
             AddPropertySet();
         }
 
-        /// <summary>
-        /// On failure the error is logged and the connection is set to null, so BeginTransaction
-        /// and Initialize must not be called after a false return.
-        /// </summary>
-        public Boolean OpenDatabase(String strDatabase)
+        protected override bool FindSetName(int nPropertyID, out EPROPERTYSETNAME eSetName)
         {
-            Boolean bRet = false;
-            try {
-                String strConn = "Provider = Microsoft.Jet.OLEDB.4.0;Data Source = " + strDatabase;
-                m_oleConnection = new OleDbConnection(strConn);
-                m_oleConnection.Open();
-
-                bRet = true;
-            } 
-            catch (Exception e) {
-                LogHelper.Log(e + " Cannot open " + strDatabase);
-                bRet = false;
-                m_oleConnection = null;
-            }
-
-            return bRet;
+            return MaterialPropertySetMapper.FindSetName(nPropertyID, out eSetName);
         }
-
-        /// <summary>
-        /// Call this before Initialize, because the property sets capture the transaction reference
-        /// when they are initialized.
-        /// </summary>
-        public void BeginTransaction()
-        {
-            m_oleTransaction = m_oleConnection.BeginTransaction();
-        }
-
-        public void CloseDatabase()
-        {
-            if (m_oleConnection != null) {
-				m_oleConnection.Close();
-                m_oleConnection.Dispose();
-				m_oleConnection = null;
-			}
-        }
-        public Boolean AddProperty(Int32 nComponentID, IProperty property)
-        {
-            EPROPERTYSETNAME eSetName = EPROPERTYSETNAME.E_PROPERTY_NONAME;
-            IPropertySet componentPropertySet = null;
-            // IDs the mapper does not know fall back to the generic property set, which handles
-            // custom properties.
-            if(MaterialPropertySetMapper.FindSetName(property.PropertyID, out eSetName))
-            {
-                if (m_hashTablePropertySet.Contains(eSetName)) {
-                    componentPropertySet = (IPropertySet) m_hashTablePropertySet[eSetName];
-                }
-                
-            }
-            else
-            {
-                if (m_hashTablePropertySet.Contains(EPROPERTYSETNAME.E_PROPERTY_PROPERTY)) {
-					componentPropertySet = (IPropertySet)m_hashTablePropertySet[EPROPERTYSETNAME.E_PROPERTY_PROPERTY];
-				}
-            }
-				
-			// A false return means no set was registered for the mapped name.
-			if (componentPropertySet != null) {
-                componentPropertySet.UpdateProperty(nComponentID, property);
-                return true;
-			}
-
-			return false;
-        }
-
-        /// <summary>
-        /// The Connection check skips a transaction that has already been committed or rolled back,
-        /// since its Connection is then null.
-        /// </summary>
-        public void RollBack()
-        {
-            if (m_oleTransaction != null 
-                && m_oleTransaction.Connection != null)
-            {
-                m_oleTransaction.Rollback();    
-            }
-        }
-
-        public void UpdateDatabase()
-        {
-            if (m_oleTransaction != null 
-                && m_oleTransaction.Connection != null)
-            {
-                m_oleTransaction.Commit();    
-            }
-        }
-        public void DeleteComponent(Int32 nComponentID)
-        {
-            // Hashtable order is not defined, so no set may depend on another set's rows being
-            // deleted first.
-            foreach(DictionaryEntry de in m_hashTablePropertySet) 
-            {
-                IPropertySet componentPropertySet = (IPropertySet)de.Value;
-                componentPropertySet.DeleteRecord(nComponentID); 
-            }
-
-        }
-        public void NewComponent(Int32 nComponentID, String strNewName)
-        {
-            // Only the common set inserts anything here; the property and composition sets do
-            // nothing in NewRecord.
-            foreach(DictionaryEntry de in m_hashTablePropertySet) 
-            {
-                IPropertySet componentPropertySet = (IPropertySet)de.Value;
-                componentPropertySet.NewRecord(nComponentID, strNewName); 
-            }
-        }
-     
-        public void Initialize(String strDataBankName)
-        {
-            foreach(DictionaryEntry de in m_hashTablePropertySet) 
-            {
-                IPropertySet componentPropertySet = (IPropertySet)de.Value;
-                componentPropertySet.Initialize(m_oleConnection, m_oleTransaction,strDataBankName); 
-            }
-        }
-        
 
         #region helper functions
 
@@ -171,7 +46,7 @@ namespace BelneLia.BatchPlus
         /// <summary>
         /// This overload ignores the plant ID and writes nothing.
         /// </summary>
-        public void NewComponent(int nPlantID, int nComponentID, string strNewName)
+        public override void NewComponent(int nPlantID, int nComponentID, string strNewName)
         {
         }
     }

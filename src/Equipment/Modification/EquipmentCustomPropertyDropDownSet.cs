@@ -16,10 +16,22 @@ namespace BelneLia.BatchPlus.Equipment.Modification
     {
         private OleDbConnection m_connection;
         private OleDbTransaction m_transaction;
+        private string m_strInsert;
+
         public EquipmentCustomPropertyDropDownSet(OleDbConnection connection, OleDbTransaction transaction)
+            : this(connection, transaction, "INSERT INTO CustomEquipmentPropertyDropDown (EquipmentPropertyID, PropertyDropDownChoices) VALUES (?, ?)")
+        {
+        }
+
+        /// <summary>
+        /// For the same choice rows in another table: the insert takes the ID and the choice in
+        /// this order.
+        /// </summary>
+        protected EquipmentCustomPropertyDropDownSet(OleDbConnection connection, OleDbTransaction transaction, string strInsert)
         {
             this.m_connection = connection;
             this.m_transaction = transaction;
+            this.m_strInsert = strInsert;
         }
 
         /// <summary>
@@ -32,7 +44,7 @@ namespace BelneLia.BatchPlus.Equipment.Modification
             {
                 return;
             }
-            string commandText = "INSERT INTO CustomEquipmentPropertyDropDown (EquipmentPropertyID, PropertyDropDownChoices) VALUES (?, ?)";
+            string commandText = m_strInsert;
             foreach (string strChoice in strChoices)
             {
                 if (null != strChoice && 0 != strChoice.Length)

@@ -16,10 +16,22 @@ namespace BelneLia.BatchPlus.Equipment.Modification
         private OleDbConnection m_connection;
         private OleDbTransaction m_transaction;
 
+        private string m_strInsert;
+
         public EquipmentCustomPropertyPropertySet(OleDbConnection connection, OleDbTransaction transaction)
+            : this(connection, transaction, "INSERT INTO CustomEquipmentProperty (EquipmentPropertyID, PropertyName, ValidationRule) VALUES (?, ?, ?)")
+        {
+        }
+
+        /// <summary>
+        /// For the same definition row in another table: the insert takes the ID, the name and the
+        /// rule in this order.
+        /// </summary>
+        protected EquipmentCustomPropertyPropertySet(OleDbConnection connection, OleDbTransaction transaction, string strInsert)
         {
             this.m_connection = connection;
             this.m_transaction = transaction;
+            this.m_strInsert = strInsert;
         }
 
         /// <summary>
@@ -32,7 +44,7 @@ namespace BelneLia.BatchPlus.Equipment.Modification
             {
                 return;
             }
-            OleDbCommand cmd = new OleDbCommand("INSERT INTO CustomEquipmentProperty (EquipmentPropertyID, PropertyName, ValidationRule) VALUES (?, ?, ?)", m_connection, m_transaction);
+            OleDbCommand cmd = new OleDbCommand(m_strInsert, m_connection, m_transaction);
             cmd.Parameters.Add("EquipmentPropertyID", OleDbType.Integer).Value = nPropertyID;
             cmd.Parameters.Add("PropertyName", OleDbType.VarChar).Value = strPropertyName;
             cmd.Parameters.Add("ValidationRule", OleDbType.Integer).Value = nValidationRule;

@@ -3,7 +3,6 @@ using System.Text;
 using BelneLia.BatchPlus;
 using System.Data.OleDb;
 using BelneLia.BatchPlus.Interfaces;
-using BelneLia.BatchPlus.Utilities;
 
 
 namespace BelneLia.BatchPlus.Equipment.Modification

@@ -3,7 +3,6 @@ using System.Data.OleDb;
 using BelneLia.BatchPlus;
 using BelneLia.BatchPlus.Equipment.Query;
 using BelneLia.BatchPlus.Interfaces;
-using BelneLia.BatchPlus.Utilities;
 
 
 namespace BelneLia.BatchPlus.Equipment.Modification

@@ -53,9 +53,9 @@ namespace BelneLia.BatchPlus.Equipment.Modification
             // matches only if the database assigns the next number after the maximum.
             cmd = new OleDbCommand("SELECT MAX(PlantID) FROM Plant", m_connection, m_transaction);
             reader = cmd.ExecuteReader();
-            if (reader.Read())
+            // On an empty Plant table MAX returns DBNull and the first ID is 1.
+            if (reader.Read() && !reader.IsDBNull(0))
             {
-                // On an empty Plant table MAX returns DBNull and this cast throws.
                 nFacilityID = (int)reader[0];
             }
             reader.Close();

@@ -1,6 +1,5 @@
 using System;
 using System.Data.OleDb;
-using BelneLia.Util;
 using BelneLia.BatchPlus.Interfaces;
 
 namespace BelneLia.BatchPlus.Equipment.Query
@@ -77,15 +76,15 @@ namespace BelneLia.BatchPlus.Equipment.Query
 				customEquipmentClass = new CustomEquipmentClass();
 				customEquipmentClass.nClassID				= (int)myOleDbDataReader[STR_CLASSID_FIELD];
 				customEquipmentClass.strClassName           = (string)myOleDbDataReader[STR_CLASSNAME_FIELD];
-				GetData(customEquipmentClass.strEquipmentType,		myOleDbDataReader,STR_EQUIPMENTTYPE_FIELD);
-				GetData(customEquipmentClass.strCapacitySizingBasis,myOleDbDataReader,STR_CAPACITYSIZINGBASIS_FIELD);
-				GetData(customEquipmentClass.strDescription,		myOleDbDataReader,STR_DESCRIPTION_FIELD);
-				GetData(customEquipmentClass.nBaseCapacity,			myOleDbDataReader,STR_BASECAPACITY_FIELD);
-				GetData(customEquipmentClass.strBaseCapacityUOM,	myOleDbDataReader,STR_BASECAPACITYUOM_FIELD);
-				GetData(customEquipmentClass.nBaseCost,				myOleDbDataReader,STR_BASECOST_FIELD);
-				GetData(customEquipmentClass.strBaseCostUOM,		myOleDbDataReader,STR_BASECOSTUOM_FIELD);
-				GetData(customEquipmentClass.nBaseYear,				myOleDbDataReader,STR_BASEYEAR_FIELD);
-				GetData(customEquipmentClass.nCostExponent,			myOleDbDataReader,STR_COSTEXPONENT_FIELD);
+				GetData(ref customEquipmentClass.strEquipmentType,		myOleDbDataReader,STR_EQUIPMENTTYPE_FIELD);
+				GetData(ref customEquipmentClass.strCapacitySizingBasis,myOleDbDataReader,STR_CAPACITYSIZINGBASIS_FIELD);
+				GetData(ref customEquipmentClass.strDescription,		myOleDbDataReader,STR_DESCRIPTION_FIELD);
+				GetData(ref customEquipmentClass.nBaseCapacity,			myOleDbDataReader,STR_BASECAPACITY_FIELD);
+				GetData(ref customEquipmentClass.strBaseCapacityUOM,	myOleDbDataReader,STR_BASECAPACITYUOM_FIELD);
+				GetData(ref customEquipmentClass.nBaseCost,				myOleDbDataReader,STR_BASECOST_FIELD);
+				GetData(ref customEquipmentClass.strBaseCostUOM,		myOleDbDataReader,STR_BASECOSTUOM_FIELD);
+				GetData(ref customEquipmentClass.nBaseYear,				myOleDbDataReader,STR_BASEYEAR_FIELD);
+				GetData(ref customEquipmentClass.nCostExponent,			myOleDbDataReader,STR_COSTEXPONENT_FIELD);
 
 
 				// Once the class row exists, a failed drop-down lookup throws instead of returning
@@ -111,17 +110,16 @@ namespace BelneLia.BatchPlus.Equipment.Query
 		}
 
 		/// <summary>
-		/// The receiver is a by-value object parameter, so the value assigned here stays inside
-		/// this method.
+		/// A DBNull column leaves the receiver as it is.
 		/// </summary>
-		private void GetData(object objReceiver, OleDbDataReader reader, string strColumnName)
+		private void GetData<T>(ref T objReceiver, OleDbDataReader reader, string strColumnName)
 		{
 			int nColumnIndex = reader.GetOrdinal(strColumnName);
 			if (reader.IsDBNull(nColumnIndex))
 			{
 				return;
 			}
-			objReceiver = reader[strColumnName];
+			objReceiver = (T)reader[strColumnName];
 		}
 		
 		/// <summary>

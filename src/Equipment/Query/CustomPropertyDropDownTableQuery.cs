@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Data.OleDb;
-using BelneLia.Util;
 
 namespace BelneLia.BatchPlus.Equipment.Query
 {

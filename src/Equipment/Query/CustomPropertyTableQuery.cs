@@ -1,5 +1,4 @@
 using System.Data.OleDb;
-using BelneLia.Util;
 
 namespace BelneLia.BatchPlus.Equipment.Query
 {

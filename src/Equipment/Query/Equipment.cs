@@ -1,6 +1,5 @@
 using System;
 using System.Data.OleDb;
-using BelneLia.BatchPlus.Common;
 
 namespace BelneLia.BatchPlus.Equipment.Query
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data.OleDb;
-using BelneLia.Util;
 
 namespace BelneLia.BatchPlus.Equipment.Query
 {

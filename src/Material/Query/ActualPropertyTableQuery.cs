@@ -11,7 +11,7 @@ namespace BelneLia.BatchPlus.Material.Query
         private OleDbConnection m_connection;
         private OleDbTransaction m_transaction;
         private const string STR_DOUBLEVAL_FIELD = "DoubleValue";
-        private const string STR_ID_FIELD = "ActualMaterialID";
+        private const string STR_ID_FIELD = "MaterialID";
         private const string STR_PROPERTYID_FIELD = "MaterialPropertyID";
         private const string STR_PROPERTYNAME_FIELD = "PropertyName";
         private const string STR_TABLE_NAME = "ActualMaterialProperty";
@@ -39,8 +39,8 @@ namespace BelneLia.BatchPlus.Material.Query
             strExtraInfo = null;
             // The OleDb provider binds parameters by position, so the order of the three Add calls
             // must match the three question marks.
-            OleDbCommand selectCommand = new OleDbCommand("SELECT * FROM ActualMaterialProperty WHERE ActualMaterialID = ? AND (MaterialPropertyID = ? OR MaterialPropertyID = ?)", this.m_connection, this.m_transaction);
-            selectCommand.Parameters.Add("ActualMaterialID", OleDbType.Integer).Value = nEquipmentID;
+            OleDbCommand selectCommand = new OleDbCommand("SELECT * FROM ActualMaterialProperty WHERE MaterialID = ? AND (MaterialPropertyID = ? OR MaterialPropertyID = ?)", this.m_connection, this.m_transaction);
+            selectCommand.Parameters.Add("MaterialID", OleDbType.Integer).Value = nEquipmentID;
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 1;
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 0x41;
             OleDbDataReader reader = selectCommand.ExecuteReader();

@@ -10,7 +10,7 @@ namespace BelneLia.BatchPlus.Material.Query
     {
         private OleDbConnection m_connection;
         private OleDbTransaction m_transaction;
-        private string STR_CHOICE_FIELD = "MaterialDropDownChoices";
+        private string STR_CHOICE_FIELD = "PropertyDropDownChoices";
         private string STR_PROPERTYID_FIELD = "MaterialPropertyID";
         private string STR_TABLE_NAME = "CustomMaterialPropertyDropDown";
 

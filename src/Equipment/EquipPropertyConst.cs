@@ -1,0 +1,59 @@
+namespace BelneLia.BatchPlus.Equipment
+{
+	public enum ENUM_EQUIPMENT_PROPERTY_ID
+	{
+		SERVERINFO = 448,
+		SERVERINFO_SERVEREQUIPMENTID = 449,
+		SERVERINFO_SERVEREQUIPMENTNAME = 450,
+		SERVERINFO_EQUIPMENTTIMESTAMP = 451,
+		CUSTOM_PROPERTY = 1000
+	}
+
+	/// <summary>
+	/// Equipment property IDs. The common IDs are the EquipCommonPropertyStringTable positions
+	/// (421 is ActualEquipmentID); built-in property IDs run from 1 to
+	/// BUILDIN_PROPERTY_USER_SPECIFICATION + 9 * OFFSET.
+	/// </summary>
+	public class EquipPropertyConst
+	{
+		public const int BUILDIN_PROPERTY_USER_SPECIFICATION = 42;
+		public const int OFFSET = 42;
+		public const int CUSTOM_PROPERTY_MIN_ID = (int)ENUM_EQUIPMENT_PROPERTY_ID.CUSTOM_PROPERTY;
+
+		public const int EQUIPMENT_PROPERTY_CAP_NAME_SERVER_INFO = (int)ENUM_EQUIPMENT_PROPERTY_ID.SERVERINFO;
+		public const int EQUIPMENT_PROPERTY_ASS_NAME_SERVER_INFO = (int)ENUM_EQUIPMENT_PROPERTY_ID.SERVERINFO_SERVEREQUIPMENTNAME;
+		public const int EQUIPMENT_PROPERTY_ASS_NAME_SER_ASS_ID = (int)ENUM_EQUIPMENT_PROPERTY_ID.SERVERINFO_SERVEREQUIPMENTID;
+		public const int EQUIPMENT_PROPERTY_CAP_NAME_SER_CAP_ID = (int)ENUM_EQUIPMENT_PROPERTY_ID.SERVERINFO_EQUIPMENTTIMESTAMP;
+
+		public const int EQUIPMENT_PROPERTY_CAPABILITY_ID = 422;
+		public const int EQUIPMENT_PROPERTY_AREA = 424;
+		public const int EQUIPMENT_PROPERTY_LOCATION = 425;
+		public const int EQUIPMENT_PROPERTY_ASSOCIATION_ID = 426;
+		public const int EQUIPMENT_PROPERTY_NAMEPLATE = 427;
+		public const int EQUIPMENT_PROPERTY_MANUFACTURER = 428;
+		public const int EQUIPMENT_PROPERTY_ASSOCIATION_NAME = 429;
+		public const int EQUIPMENT_PROPERTY_CAPABILITY_NAME = 430;
+		public const int EQUIPMENT_PROPERTY_EXPLOSIVE_ATMOSPHERE = 431;
+		public const int EQUIPMENT_PROPERTY_RECIPE_PRECISION = 432;
+		public const int EQUIPMENT_PROPERTY_COMPANY_CODE = 433;
+		public const int EQUIPMENT_PROPERTY_COST = 434;
+		public const int EQUIPMENT_PROPERTY_COST_UNITS = 435;
+		public const int EQUIPMENT_PROPERTY_USAGE_COST = 436;
+		public const int EQUIPMENT_PROPERTY_USAGE_COST_UNITS = 437;
+		public const int EQUIPMENT_PROPERTY_AUDIT_PATH = 438;
+		public const int EQUIPMENT_PROPERTY_CLEANING_CLASS = 439;
+		public const int EQUIPMENT_PROPERTY_CAPABILITY_TYPE = 440;
+		public const int EQUIPMENT_PROPERTY_GRIDCTRLRECIPE_STEPS = 441;
+		public const int EQUIPMENT_PROPERTY_GRIDCTRLPROCEDURE_STEPS = 442;
+
+		/// <summary>
+		/// The IDs of the pool members.
+		/// </summary>
+		public const int EQUIPMENT_PROPERTY_COMPOSITION = 443;
+		/// <summary>
+		/// The IDs of the associated equipment.
+		/// </summary>
+		public const int EQUIPMENT_PROPERTY_FUNCTIONALLOCATION = 445;
+		public const int EQUIPMENT_PROPERTY_DOCCODE = 446;
+	}
+}
