@@ -126,7 +126,7 @@ namespace BelneLia.BatchPlus
         }
         public void NewComponent(Int32 nComponentID, String strNewName)
         {
-            // Only the common set inserts anything here; the property and composition sets do
+            // Only the common and server info sets insert anything here; the other sets do
             // nothing in NewRecord.
             foreach(DictionaryEntry de in m_hashTablePropertySet) 
             {
