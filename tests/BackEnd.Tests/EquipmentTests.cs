@@ -146,9 +146,7 @@ namespace BelneLia.BatchPlus.Tests
         {
             int nPlantID;
             string strPath = CreateWithReactors(out nPlantID);
-            NetHelper helper = new NetHelper(EQUIPMENT);
-            helper.SetDestDatabase(strPath);
-            Assert.True(helper.OpenBpDatabase());
+            NetHelper helper = TestDatabase.OpenHelper(EQUIPMENT, strPath);
             helper.DeleteComponent(21);
             helper.UpdateBpDatabase();
             helper.CloseBpDatabase();
@@ -167,9 +165,7 @@ namespace BelneLia.BatchPlus.Tests
             int nPlantID;
             string strPath = CreateWithReactors(out nPlantID);
             TestDatabase.Execute(strPath, "INSERT INTO CustomEquipmentClass (EquipmentClassID, ClassName) VALUES (300, 'Dryer')");
-            NetHelper helper = new NetHelper(EQUIPMENT);
-            helper.SetDestDatabase(strPath);
-            Assert.True(helper.OpenBpDatabase());
+            NetHelper helper = TestDatabase.OpenHelper(EQUIPMENT, strPath);
             IEquipLocalQuery query = ((EquipDatabaseManager)helper.GetDatabaseMgr()).GetLocalQuery();
 
             int[] nFacilityIds, nClassIds, nIds;

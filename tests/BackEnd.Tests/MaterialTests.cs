@@ -75,9 +75,7 @@ namespace BelneLia.BatchPlus.Tests
         public void DeleteComponentIsCommittedOrRolledBack(bool bCommit)
         {
             string strPath = CreateWithBrine();
-            NetHelper helper = new NetHelper(MATERIAL);
-            helper.SetDestDatabase(strPath);
-            Assert.True(helper.OpenBpDatabase());
+            NetHelper helper = TestDatabase.OpenHelper(MATERIAL, strPath);
             helper.DeleteComponent(7);
             if (bCommit)
             {
@@ -100,9 +98,7 @@ namespace BelneLia.BatchPlus.Tests
         public void LocalQueryReadsTheSavedMaterial()
         {
             string strPath = CreateWithBrine();
-            NetHelper helper = new NetHelper(MATERIAL);
-            helper.SetDestDatabase(strPath);
-            Assert.True(helper.OpenBpDatabase());
+            NetHelper helper = TestDatabase.OpenHelper(MATERIAL, strPath);
             IMaterialLocalQuery query = ((MaterialDatabaseManager)helper.GetDatabaseMgr()).GetLocalQuery();
 
             int[] nIds;

@@ -56,12 +56,7 @@ namespace BelneLia.BatchPlus.Tests
         /// </summary>
         public static void Save(string strPath, NetHelper.EBPDATABASESELECTOR eSelector, int nPlantID, int nID, string strName, string strDataBank, params IProperty[] properties)
         {
-            NetHelper helper = new NetHelper(eSelector);
-            helper.SetDestDatabase(strPath);
-            if (!helper.OpenBpDatabase())
-            {
-                throw new InvalidOperationException("Cannot open " + strPath);
-            }
+            NetHelper helper = OpenHelper(eSelector, strPath);
             try
             {
                 helper.BeginTransaction();
@@ -79,6 +74,20 @@ namespace BelneLia.BatchPlus.Tests
             {
                 helper.CloseBpDatabase();
             }
+        }
+
+        /// <summary>
+        /// A NetHelper with its database open, as the host makes it.
+        /// </summary>
+        public static NetHelper OpenHelper(NetHelper.EBPDATABASESELECTOR eSelector, string strPath)
+        {
+            NetHelper helper = new NetHelper(eSelector);
+            helper.SetDestDatabase(strPath);
+            if (!helper.OpenBpDatabase())
+            {
+                throw new InvalidOperationException("Cannot open " + strPath);
+            }
+            return helper;
         }
 
         private static OleDbCommand CreateCommand(OleDbConnection connection, string strSql, object[] values)
