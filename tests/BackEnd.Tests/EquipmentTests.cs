@@ -65,7 +65,7 @@ namespace BelneLia.BatchPlus.Tests
             serverInfo.strServerName = "Server1";
             serverInfo.strDataBankName = "Bank2";
             serverInfo.timestamp = Timestamp;
-            TestDatabase.Save(strPath, EQUIPMENT, nPlantID, 22, "Reactor R2", null, new Property(448, serverInfo));
+            TestDatabase.Save(strPath, EQUIPMENT, nPlantID, 22, "Reactor R2", null, new Property(448, serverInfo), new Property(65, ""));
             return strPath;
         }
 
@@ -80,10 +80,11 @@ namespace BelneLia.BatchPlus.Tests
             DataRowCollection serverInfo = TestDatabase.Query(strPath, "SELECT * FROM EquipmentServerInfo ORDER BY BatchPlusEquipmentID");
             Assert.Equal(new object[] { 21, 4711, "R-100", "Customer", "Bank1", Timestamp }, serverInfo[0].ItemArray);
             Assert.Equal(new object[] { 22, 4712, "R-200", "Server1", "Bank2", Timestamp }, serverInfo[1].ItemArray);
-            DataRowCollection properties = TestDatabase.Query(strPath, "SELECT * FROM ActualEquipmentProperty ORDER BY EquipmentPropertyID");
-            Assert.Equal(3, properties.Count);
+            DataRowCollection properties = TestDatabase.Query(strPath, "SELECT * FROM ActualEquipmentProperty ORDER BY EquipmentPropertyID, ActualEquipmentID");
+            Assert.Equal(4, properties.Count);
             Assert.Equal(new object[] { 21, 1, "Volume", 2.5, "m3", DBNull.Value }, properties[0].ItemArray);
-            Assert.Equal(new object[] { 21, 6001, "Lining", DBNull.Value, DBNull.Value, "Glass" }, properties[2].ItemArray);
+            Assert.Equal(new object[] { 22, 65, "Note", DBNull.Value, DBNull.Value, DBNull.Value }, properties[2].ItemArray);
+            Assert.Equal(new object[] { 21, 6001, "Lining", DBNull.Value, DBNull.Value, "Glass" }, properties[3].ItemArray);
             Assert.Equal(new object[] { 6001, "Lining", 1 }, TestDatabase.Query(strPath, "SELECT * FROM CustomEquipmentProperty")[0].ItemArray);
             Assert.Equal(2, TestDatabase.Query(strPath, "SELECT * FROM CustomEquipmentPropertyDropDown WHERE EquipmentPropertyID = 6001").Count);
             Assert.Equal(new object[] { 21, 31 }, TestDatabase.Query(strPath, "SELECT * FROM EquipmentPool")[0].ItemArray);
@@ -152,7 +153,7 @@ namespace BelneLia.BatchPlus.Tests
             helper.CloseBpDatabase();
 
             Assert.Empty(TestDatabase.Query(strPath, "SELECT * FROM ActualEquipmentCommon WHERE ActualEquipmentID = 21"));
-            Assert.Empty(TestDatabase.Query(strPath, "SELECT * FROM ActualEquipmentProperty"));
+            Assert.Empty(TestDatabase.Query(strPath, "SELECT * FROM ActualEquipmentProperty WHERE ActualEquipmentID = 21"));
             Assert.Empty(TestDatabase.Query(strPath, "SELECT * FROM EquipmentServerInfo WHERE BatchPlusEquipmentID = 21"));
             Assert.Empty(TestDatabase.Query(strPath, "SELECT * FROM EquipmentPool"));
             Assert.Empty(TestDatabase.Query(strPath, "SELECT * FROM AssociatedEquipment"));
@@ -219,12 +220,19 @@ namespace BelneLia.BatchPlus.Tests
                 Assert.Equal(1, facilities.AddFacility("North"));
                 Assert.Equal(1, facilities.AddFacility("North"));
                 Assert.Equal(2, facilities.AddFacility("South"));
+                Assert.Equal(3, facilities.AddFacility("East"));
+            }
+            TestDatabase.Execute(strPath, "DELETE FROM Plant WHERE PlantID = 3");
+            using (OleDbConnection connection = TestDatabase.Open(strPath))
+            {
+                Assert.Equal(4, new FacilityModification(connection).AddFacility("West"));
             }
 
             DataRowCollection links = TestDatabase.Query(strPath, "SELECT * FROM [Plant-To-Project] ORDER BY PlantID");
             Assert.Equal(new object[] { 1, 1, "North" }, links[0].ItemArray);
             Assert.Equal(new object[] { 2, 1, "South" }, links[1].ItemArray);
-            Assert.Equal(2, TestDatabase.Query(strPath, "SELECT * FROM Plant").Count);
+            Assert.Equal(new object[] { 4, 1, "West" }, links[3].ItemArray);
+            Assert.Equal(new object[] { 4, "West" }, TestDatabase.Query(strPath, "SELECT * FROM Plant WHERE PlantName = 'West'")[0].ItemArray);
         }
 
         [Fact]

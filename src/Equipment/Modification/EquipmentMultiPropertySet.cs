@@ -121,8 +121,8 @@ namespace BelneLia.BatchPlus.Equipment.Modification
                 insertCommand.Parameters.Add("PropertyName", OleDbType.VarChar).Value = strPropertyName;
             }
 
-            // A non-empty string goes to TextValue; an empty string or any other type goes to
-            // DoubleValue, so an empty string reaches the Double parameter.
+            // A non-empty string goes to TextValue and any other type to DoubleValue; an empty
+            // string writes no value.
             if (objPropertyValue != null)
             {
                 if (objPropertyValue.GetType() == typeof(string) && ((string)objPropertyValue).Length > 0)
@@ -131,7 +131,7 @@ namespace BelneLia.BatchPlus.Equipment.Modification
                     columns += ", ?";
                     insertCommand.Parameters.Add("TextValue", OleDbType.VarChar).Value = objPropertyValue;
                 }
-                else
+                else if (objPropertyValue.GetType() != typeof(string))
                 {
                     columnNames += ", DoubleValue";
                     columns += ", ?";

@@ -49,21 +49,19 @@ namespace BelneLia.BatchPlus.Equipment.Modification
                 return nFacilityID;
             }
             
-            // The new ID is predicted as MAX(PlantID) + 1 and then used in Plant-To-Project, so it
-            // matches only if the database assigns the next number after the maximum.
+            cmd = new OleDbCommand("INSERT INTO Plant (PlantName) VALUES (?)", m_connection, m_transaction);
+            cmd.Parameters.Add("PlantName", OleDbType.VarChar).Value = strFacilityName;
+            cmd.ExecuteNonQuery();
+
+            // The autonumber of the new plant is the largest PlantID once it is inserted, and it
+            // is then used in Plant-To-Project.
             cmd = new OleDbCommand("SELECT MAX(PlantID) FROM Plant", m_connection, m_transaction);
             reader = cmd.ExecuteReader();
-            // On an empty Plant table MAX returns DBNull and the first ID is 1.
-            if (reader.Read() && !reader.IsDBNull(0))
+            if (reader.Read())
             {
                 nFacilityID = (int)reader[0];
             }
             reader.Close();
-            nFacilityID++;
-
-            cmd = new OleDbCommand("INSERT INTO Plant (PlantName) VALUES (?)", m_connection, m_transaction);
-            cmd.Parameters.Add("PlantName", OleDbType.VarChar).Value = strFacilityName;
-            cmd.ExecuteNonQuery();
 
             cmd = new OleDbCommand("INSERT INTO [Plant-To-Project] (PlantID,ProjectID,PlantName) VALUES (?, ?, ?)", m_connection, m_transaction);
             cmd.Parameters.Add("PlantID", OleDbType.Integer).Value = nFacilityID;

@@ -38,15 +38,14 @@ namespace BelneLia.BatchPlus.Equipment.Query
 			// order: equipment ID, then 1, then 65.
 			OleDbCommand myOleDbCommand = new OleDbCommand("SELECT * FROM "+STR_TABLE_NAME
 				+ " WHERE " + STR_ID_FIELD + " = ? AND ("
-				+ STR_PROPERTYID_FIELD + " = ? OR " + STR_PROPERTYID_FIELD + " = ?)",m_connection,m_transaction);
+				+ STR_PROPERTYID_FIELD + " = ? OR " + STR_PROPERTYID_FIELD + " = ?) ORDER BY " + STR_PROPERTYID_FIELD,m_connection,m_transaction);
 			myOleDbCommand.Parameters.Add(STR_ID_FIELD,OleDbType.Integer).Value = nEquipmentID;
 			myOleDbCommand.Parameters.Add(STR_PROPERTYID_FIELD,OleDbType.Integer).Value = 1;
 			myOleDbCommand.Parameters.Add(STR_PROPERTYID_FIELD,OleDbType.Integer).Value = 65;
 
 			OleDbDataReader myOleDbDataReader = myOleDbCommand.ExecuteReader();
             
-			// Row order is not fixed by the query, so if property 65 is read first, the "; "
-			// separator is skipped and property 1 overwrites the text.
+			// Property 1 is read before property 65, so the text follows the number.
 			while (myOleDbDataReader.Read())
 			{
 				int nPropertyID = (int)myOleDbDataReader[STR_PROPERTYID_FIELD];

@@ -39,7 +39,7 @@ namespace BelneLia.BatchPlus.Material.Query
             strExtraInfo = null;
             // The OleDb provider binds parameters by position, so the order of the three Add calls
             // must match the three question marks.
-            OleDbCommand selectCommand = new OleDbCommand("SELECT * FROM ActualMaterialProperty WHERE MaterialID = ? AND (MaterialPropertyID = ? OR MaterialPropertyID = ?)", this.m_connection, this.m_transaction);
+            OleDbCommand selectCommand = new OleDbCommand("SELECT * FROM ActualMaterialProperty WHERE MaterialID = ? AND (MaterialPropertyID = ? OR MaterialPropertyID = ?) ORDER BY MaterialPropertyID", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add("MaterialID", OleDbType.Integer).Value = nEquipmentID;
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 1;
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 0x41;
