@@ -51,101 +51,96 @@ namespace BelneLia.BatchPlus.Interfaces
         public static int GetPropertyIDFromName(string strPropertyName)
         {
             // Stays -1 unless a name matches; comparison is exact and case-sensitive.
-            int num = -1;
-            string str = strPropertyName;
-            if (str != null)
+            int nPropertyID = -1;
+            if (strPropertyName != null)
             {
                 // MaterialID is tested first and answered in the else branch with 900; every other
                 // name falls through the chain below.
-                if (!(str == "MaterialID"))
+                if (!(strPropertyName == "MaterialID"))
                 {
-                    if (str == "MaterialName")
+                    if (strPropertyName == "MaterialName")
                     {
-                        return 0x385;
+                        return 901;
                     }
-                    if (str == "MaterialTypeID")
+                    if (strPropertyName == "MaterialTypeID")
                     {
-                        return 0x386;
+                        return 902;
                     }
-                    if (str == "Alias")
+                    if (strPropertyName == "Alias")
                     {
-                        return 0x387;
+                        return 903;
                     }
-                    if (str == "AvailablePressure")
+                    if (strPropertyName == "AvailablePressure")
                     {
-                        return 0x388;
+                        return 904;
                     }
-                    if (str == "AvailablePressureUOM")
+                    if (strPropertyName == "AvailablePressureUOM")
                     {
-                        return 0x389;
+                        return 905;
                     }
-                    if (str == "AvailableTemperature")
+                    if (strPropertyName == "AvailableTemperature")
                     {
-                        return 0x38a;
+                        return 906;
                     }
-                    if (str == "AvailableTemperatureUOM")
+                    if (strPropertyName == "AvailableTemperatureUOM")
                     {
-                        return 0x38b;
+                        return 907;
                     }
-                    if (str == "Class")
+                    if (strPropertyName == "Class")
                     {
-                        return 0x38c;
+                        return 908;
                     }
-                    if (str == "Cost")
+                    if (strPropertyName == "Cost")
                     {
-                        return 0x38d;
+                        return 909;
                     }
-                    if (str == "CostUOM")
+                    if (strPropertyName == "CostUOM")
                     {
-                        // Decimal 910 is the same as 0x38E, so the sequence stays unbroken between
-                        // Cost and WhoEntered.
                         return 910;
                     }
-                    if (str == "WhoEntered")
+                    if (strPropertyName == "WhoEntered")
                     {
-                        return 0x38f;
+                        return 911;
                     }
-                    if (str == "DataSource")
+                    if (strPropertyName == "DataSource")
                     {
-                        return 0x390;
+                        return 912;
                     }
-                    if (str == "Description")
+                    if (strPropertyName == "Description")
                     {
-                        return 0x391;
+                        return 913;
                     }
-                    if (str == "SafetyNote")
+                    if (strPropertyName == "SafetyNote")
                     {
-                        return 0x392;
+                        return 914;
                     }
-                    if (str == "CompanyCode")
+                    if (strPropertyName == "CompanyCode")
                     {
-                        return 0x393;
+                        return 915;
                     }
-                    if (str == "CASCode")
+                    if (strPropertyName == "CASCode")
                     {
-                        return 0x394;
+                        return 916;
                     }
-                    if (str == "SAPCode")
+                    if (strPropertyName == "SAPCode")
                     {
-                        return 0x395;
+                        return 917;
                     }
-                    if (str == "PurchasingCode")
+                    if (strPropertyName == "PurchasingCode")
                     {
-                        return 0x396;
+                        return 918;
                     }
-                    if (str == "MSDSCode")
+                    if (strPropertyName == "MSDSCode")
                     {
-                        return 0x397;
+                        return 919;
                     }
-                    if (str == "Comments")
+                    if (strPropertyName == "Comments")
                     {
-                        // Decimal 920 equals 0x398, keeping Comments between MSDSCode and
-                        // TimeStamp.
                         return 920;
                     }
-                    if (str == "TimeStamp")
+                    if (strPropertyName == "TimeStamp")
                     {
-                        return 0x399;
+                        return 921;
                     }
                 }
                 else
@@ -153,7 +148,7 @@ namespace BelneLia.BatchPlus.Interfaces
                     return 900;
                 }
             }
-            return num;
+            return nPropertyID;
         }
 
         /// <summary>
@@ -162,76 +157,76 @@ namespace BelneLia.BatchPlus.Interfaces
         /// </summary>
         public static string GetPropertyNameFromID(int nPropertyID)
         {
-            string str = null;
+            string strPropertyName = null;
             switch (nPropertyID)
             {
                 case 900:
                     return "MaterialID";
 
-                case 0x385:
+                case 901:
                     return "MaterialName";
 
-                case 0x386:
+                case 902:
                     return "MaterialTypeID";
 
-                case 0x387:
+                case 903:
                     return "Alias";
 
-                case 0x388:
+                case 904:
                     return "AvailablePressure";
 
-                case 0x389:
+                case 905:
                     return "AvailablePressureUOM";
 
-                case 0x38a:
+                case 906:
                     return "AvailableTemperature";
 
-                case 0x38b:
+                case 907:
                     return "AvailableTemperatureUOM";
 
-                case 0x38c:
+                case 908:
                     return "Class";
 
-                case 0x38d:
+                case 909:
                     return "Cost";
 
                 case 910:
                     return "CostUOM";
 
-                case 0x38f:
+                case 911:
                     return "WhoEntered";
 
-                case 0x390:
+                case 912:
                     return "DataSource";
 
-                case 0x391:
+                case 913:
                     return "Description";
 
-                case 0x392:
+                case 914:
                     return "SafetyNote";
 
-                case 0x393:
+                case 915:
                     return "CompanyCode";
 
-                case 0x394:
+                case 916:
                     return "CASCode";
 
-                case 0x395:
+                case 917:
                     return "SAPCode";
 
-                case 0x396:
+                case 918:
                     return "PurchasingCode";
 
-                case 0x397:
+                case 919:
                     return "MSDSCode";
 
                 case 920:
                     return "Comments";
 
-                case 0x399:
+                case 921:
                     return "TimeStamp";
             }
-            return str;
+            return strPropertyName;
         }
 
         /// <summary>
@@ -239,12 +234,12 @@ namespace BelneLia.BatchPlus.Interfaces
         /// </summary>
         public static string GetPropertyNameFromIndex(int nIndex)
         {
-            string str = null;
+            string strPropertyName = null;
             if ((nIndex >= 0) && (nIndex < strPropertyNames.Length))
             {
-                str = strPropertyNames[nIndex];
+                strPropertyName = strPropertyNames[nIndex];
             }
-            return str;
+            return strPropertyName;
         }
 
         public static int GetPropertySize()

@@ -42,7 +42,7 @@ namespace BelneLia.BatchPlus.Material.Query
             OleDbCommand selectCommand = new OleDbCommand("SELECT * FROM ActualMaterialProperty WHERE MaterialID = ? AND (MaterialPropertyID = ? OR MaterialPropertyID = ?) ORDER BY MaterialPropertyID", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add("MaterialID", OleDbType.Integer).Value = nEquipmentID;
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 1;
-            selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 0x41;
+            selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 65;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             while (reader.Read())
             {
@@ -65,7 +65,7 @@ namespace BelneLia.BatchPlus.Material.Query
                         break;
 
                     default:
-                        if (num == 0x41)
+                        if (num == 65)
                         {
                             // The separator is added only when an earlier row gave text, and even
                             // if this row's TextValue is null, e.g. "3.14 kg; ".
