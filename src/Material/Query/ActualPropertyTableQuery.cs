@@ -33,21 +33,21 @@ namespace BelneLia.BatchPlus.Material.Query
         /// Builds one display string from property 1 (a number with unit) and property 65 (text);
         /// returns false when neither yields anything.
         /// </summary>
-        public bool GetExtraInfo(int nEquipmentID, out string strExtraInfo)
+        public bool GetExtraInfo(int nMaterialID, out string strExtraInfo)
         {
-            bool flag = false;
+            bool bResult = false;
             strExtraInfo = null;
             // The OleDb provider binds parameters by position, so the order of the three Add calls
             // must match the three question marks.
             OleDbCommand selectCommand = new OleDbCommand("SELECT * FROM ActualMaterialProperty WHERE MaterialID = ? AND (MaterialPropertyID = ? OR MaterialPropertyID = ?) ORDER BY MaterialPropertyID", this.m_connection, this.m_transaction);
-            selectCommand.Parameters.Add("MaterialID", OleDbType.Integer).Value = nEquipmentID;
+            selectCommand.Parameters.Add("MaterialID", OleDbType.Integer).Value = nMaterialID;
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 1;
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = 65;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             while (reader.Read())
             {
-                int num = (int) reader["MaterialPropertyID"];
-                switch (num)
+                int nPropertyID = (int) reader["MaterialPropertyID"];
+                switch (nPropertyID)
                 {
                     case 1:
                         if (!Convert.IsDBNull(reader["DoubleValue"]))
@@ -65,7 +65,7 @@ namespace BelneLia.BatchPlus.Material.Query
                         break;
 
                     default:
-                        if (num == 65)
+                        if (nPropertyID == 65)
                         {
                             // The separator is added only when an earlier row gave text, and even
                             // if this row's TextValue is null, e.g. "3.14 kg; ".
@@ -84,9 +84,9 @@ namespace BelneLia.BatchPlus.Material.Query
             reader.Close();
             if (strExtraInfo != null)
             {
-                flag = true;
+                bResult = true;
             }
-            return flag;
+            return bResult;
         }
     }
 }

@@ -33,32 +33,32 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool GetMaterials(out int[] nIdArray, out string[] strNameArray)
         {
-            bool flag = false;
+            bool bResult = false;
             nIdArray = null;
             strNameArray = null;
             OleDbCommand command = new OleDbCommand("SELECT MaterialID, MaterialName FROM ActualMaterialCommon", this.m_connection, this.m_transaction);
             OleDbDataReader reader = command.ExecuteReader();
-            ArrayList list = new ArrayList();
-            ArrayList list2 = new ArrayList();
+            ArrayList idList = new ArrayList();
+            ArrayList nameList = new ArrayList();
             while (reader.Read())
             {
                 // The casts throw if MaterialID is not an integer column or MaterialName is
                 // DBNull.
-                list.Add((int) reader["MaterialID"]);
-                list2.Add((string) reader["MaterialName"]);
+                idList.Add((int) reader["MaterialID"]);
+                nameList.Add((string) reader["MaterialName"]);
             }
             // Both lists grow once per row, so the count check only guards against an empty
             // result.
-            if ((list.Count > 0) && (list.Count == list2.Count))
+            if ((idList.Count > 0) && (idList.Count == nameList.Count))
             {
-                nIdArray = (int[]) list.ToArray(typeof(int));
-                strNameArray = (string[]) list2.ToArray(typeof(string));
-                flag = true;
+                nIdArray = (int[]) idList.ToArray(typeof(int));
+                strNameArray = (string[]) nameList.ToArray(typeof(string));
+                bResult = true;
             }
             // The reader is closed only on the normal path; an exception above leaves it open on
             // the shared connection.
             reader.Close();
-            return flag;
+            return bResult;
         }
 
         /// <summary>
@@ -67,16 +67,16 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public int QueryIdByName(string strName)
         {
-            int num = -1;
+            int nID = -1;
             OleDbCommand selectCommand = new OleDbCommand("SELECT MaterialID FROM ActualMaterialCommon WHERE MaterialName = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add("MaterialName", OleDbType.VarChar).Value = strName;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             if (reader.Read())
             {
-                num = (int) reader["MaterialID"];
+                nID = (int) reader["MaterialID"];
             }
             reader.Close();
-            return num;
+            return nID;
         }
 
         /// <summary>
@@ -84,33 +84,33 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool QueryID(int nID)
         {
-            bool flag = false;
+            bool bResult = false;
             OleDbCommand selectCommand = new OleDbCommand("SELECT MaterialID FROM ActualMaterialCommon WHERE MaterialID = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add("MaterialID", OleDbType.Integer).Value = nID;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             if (reader.Read())
             {
-                flag = true;
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
 
         /// <summary>
         /// Returns null when the ID is absent; a DBNull name throws on the cast.
         /// </summary>
-        public string QueryNameByID(int nEquipmentID)
+        public string QueryNameByID(int nMaterialID)
         {
-            string str = null;
+            string strName = null;
             OleDbCommand selectCommand = new OleDbCommand("SELECT MaterialName FROM ActualMaterialCommon WHERE MaterialID = ?", this.m_connection, this.m_transaction);
-            selectCommand.Parameters.Add("MaterialID", OleDbType.Integer).Value = nEquipmentID;
+            selectCommand.Parameters.Add("MaterialID", OleDbType.Integer).Value = nMaterialID;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             if (reader.Read())
             {
-                str = (string) reader["MaterialName"];
+                strName = (string) reader["MaterialName"];
             }
             reader.Close();
-            return str;
+            return strName;
         }
 
         /// <summary>
@@ -118,16 +118,16 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool QueryName(string strName)
         {
-            bool flag = false;
+            bool bResult = false;
             OleDbCommand selectCommand = new OleDbCommand("SELECT MaterialName FROM ActualMaterialCommon WHERE MaterialName = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add("MaterialName", OleDbType.VarChar).Value = strName;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             if (reader.Read())
             {
-                flag = true;
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
     }
 }

@@ -31,24 +31,24 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool GetCustomPropertyChoices(int nPropertyID, out string[] strChoices)
         {
-            bool flag = false;
+            bool bResult = false;
             strChoices = null;
             OleDbCommand selectCommand = new OleDbCommand("SELECT " + this.STR_CHOICE_FIELD + " FROM " + this.STR_TABLE_NAME + " WHERE " + this.STR_PROPERTYID_FIELD + " = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add(this.STR_PROPERTYID_FIELD, OleDbType.Integer).Value = nPropertyID;
             OleDbDataReader reader = selectCommand.ExecuteReader();
-            ArrayList list = new ArrayList();
+            ArrayList arrayList = new ArrayList();
             while (reader.Read())
             {
-                list.Add(reader[this.STR_CHOICE_FIELD]);
+                arrayList.Add(reader[this.STR_CHOICE_FIELD]);
             }
-            if (list.Count > 0)
+            if (arrayList.Count > 0)
             {
                 // The cast to string throws if any stored choice is DBNull or not text.
-                strChoices = (string[]) list.ToArray(typeof(string));
-                flag = true;
+                strChoices = (string[]) arrayList.ToArray(typeof(string));
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
     }
 }

@@ -30,7 +30,7 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool GetCustomPropertyByID(int nPropertyID, out string strPropertyName, out int nRule)
         {
-            bool flag2;
+            bool bResult;
             strPropertyName = null;
             nRule = -1;
             OleDbCommand selectCommand = new OleDbCommand("SELECT PropertyName, ValidationRule FROM CustomMaterialProperty WHERE MaterialPropertyID = ?", this.m_connection, this.m_transaction);
@@ -41,14 +41,14 @@ namespace BelneLia.BatchPlus.Material.Query
                 strPropertyName = (string) reader["PropertyName"];
                 // ValidationRule must be a non-null integer column or the cast throws.
                 nRule = (int) reader["ValidationRule"];
-                flag2 = true;
+                bResult = true;
             }
             else
             {
-                flag2 = false;
+                bResult = false;
             }
             reader.Close();
-            return flag2;
+            return bResult;
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool GetCustomPropertyByName(string strPropertyName, out int nPropertyID, out int nRule)
         {
-            bool flag2;
+            bool bResult;
             nPropertyID = -1;
             nRule = -1;
             OleDbCommand selectCommand = new OleDbCommand("SELECT MaterialPropertyID, ValidationRule FROM CustomMaterialProperty WHERE PropertyName = ?", this.m_connection, this.m_transaction);
@@ -67,14 +67,14 @@ namespace BelneLia.BatchPlus.Material.Query
             {
                 nPropertyID = (int) reader["MaterialPropertyID"];
                 nRule = (int) reader["ValidationRule"];
-                flag2 = true;
+                bResult = true;
             }
             else
             {
-                flag2 = false;
+                bResult = false;
             }
             reader.Close();
-            return flag2;
+            return bResult;
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool GetCustomPropertyIdByName(string strPropertyName, out int nPropertyID)
         {
-            bool flag2;
+            bool bResult;
             nPropertyID = -1;
             OleDbCommand selectCommand = new OleDbCommand("SELECT MaterialPropertyID FROM CustomMaterialProperty WHERE PropertyName = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add("PropertyName", OleDbType.VarChar).Value = strPropertyName;
@@ -90,19 +90,19 @@ namespace BelneLia.BatchPlus.Material.Query
             if (reader.Read())
             {
                 nPropertyID = (int) reader["MaterialPropertyID"];
-                flag2 = true;
+                bResult = true;
             }
             else
             {
-                flag2 = false;
+                bResult = false;
             }
             reader.Close();
-            return flag2;
+            return bResult;
         }
 
         public bool GetCustomPropertyNameByID(int nPropertyID, out string strPropertyName)
         {
-            bool flag = false;
+            bool bResult = false;
             strPropertyName = null;
             OleDbCommand selectCommand = new OleDbCommand("SELECT PropertyName FROM CustomMaterialProperty WHERE MaterialPropertyID = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = nPropertyID;
@@ -110,10 +110,10 @@ namespace BelneLia.BatchPlus.Material.Query
             if (reader.Read())
             {
                 strPropertyName = (string) reader["PropertyName"];
-                flag = true;
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
 
         /// <summary>
@@ -121,16 +121,16 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool IsCustomPropertyIdExist(int nPropertyID)
         {
-            bool flag = false;
+            bool bResult = false;
             OleDbCommand selectCommand = new OleDbCommand("SELECT MaterialPropertyID FROM CustomMaterialProperty WHERE MaterialPropertyID = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add("MaterialPropertyID", OleDbType.Integer).Value = nPropertyID;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             if (reader.Read())
             {
-                flag = true;
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
     }
 }

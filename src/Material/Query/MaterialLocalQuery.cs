@@ -44,23 +44,23 @@ namespace BelneLia.BatchPlus.Material.Query
         public bool GetCustomProperty(string strPropertyName, out CustomProperty customProperty)
         {
             customProperty = null;
-            int num;
-            int num2;
-            if (!this.m_customPropertyTableQuery.GetCustomPropertyByName(strPropertyName, out num, out num2))
+            int nPropertyID;
+            int nValidationRule;
+            if (!this.m_customPropertyTableQuery.GetCustomPropertyByName(strPropertyName, out nPropertyID, out nValidationRule))
             {
                 return false;
             }
             string[] strChoices = null;
-            if (!this.m_customPropertyDropDownTableQuery.GetCustomPropertyChoices(num, out strChoices))
+            if (!this.m_customPropertyDropDownTableQuery.GetCustomPropertyChoices(nPropertyID, out strChoices))
             {
                 return false;
             }
             customProperty = new CustomProperty();
-            customProperty.nPropertyID = num;
+            customProperty.nPropertyID = nPropertyID;
             // The caller's name is stored as given, not as read back from the table.
             customProperty.strPropertyName = strPropertyName;
             customProperty.strChoices = strChoices;
-            customProperty.nValidationRule = num2;
+            customProperty.nValidationRule = nValidationRule;
             return true;
         }
 
@@ -109,7 +109,7 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool IsMaterialImported(int nServerMaterialID)
         {
-            return this.m_serverInfoTableQuery.IsEquipmentImported(nServerMaterialID);
+            return this.m_serverInfoTableQuery.IsMaterialImported(nServerMaterialID);
         }
 
         /// <summary>
@@ -119,18 +119,18 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool IsMaterialImported(int nServerMaterialID, out int nLocalID, out string strLocalName)
         {
-            bool flag = false;
+            bool bResult = false;
             nLocalID = -1;
             strLocalName = null;
-            if (this.m_serverInfoTableQuery.IsEquipmentImported(nServerMaterialID, out nLocalID))
+            if (this.m_serverInfoTableQuery.IsMaterialImported(nServerMaterialID, out nLocalID))
             {
                 strLocalName = this.m_commonTableQuery.QueryNameByID(nLocalID);
                 if (strLocalName != null)
                 {
-                    flag = true;
+                    bResult = true;
                 }
             }
-            return flag;
+            return bResult;
         }
 
         public bool IsMaterialNameExisting(string strMaterialName)

@@ -29,7 +29,7 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool GetMaterialPropertyNameByID(int nPropertyID, out string strPropertyName)
         {
-            bool flag = false;
+            bool bResult = false;
             strPropertyName = null;
             OleDbCommand selectCommand = new OleDbCommand("SELECT " + this.STR_PROPERTYNAME_FIELD + " FROM " + this.STR_TABLE_NAME + " WHERE " + this.STR_PROPERTYID_FIELD + " = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add(this.STR_PROPERTYID_FIELD, OleDbType.Integer).Value = nPropertyID;
@@ -37,10 +37,10 @@ namespace BelneLia.BatchPlus.Material.Query
             if (reader.Read())
             {
                 strPropertyName = (string) reader[this.STR_PROPERTYNAME_FIELD];
-                flag = true;
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace BelneLia.BatchPlus.Material.Query
         /// </summary>
         public bool GetLocalTimestamp(int nServerID, out DateTime timestamp)
         {
-            bool flag = false;
+            bool bResult = false;
             timestamp = DateTime.Now;
             OleDbCommand selectCommand = new OleDbCommand("SELECT " + this.m_strLocalTimestampField + " FROM " + this.m_strTableName + " WHERE " + this.m_strServerIdField + " = ?", this.m_connection, this.m_transaction);
             selectCommand.Parameters.Add(this.m_strServerIdField, OleDbType.Integer).Value = nServerID;
@@ -46,10 +46,10 @@ namespace BelneLia.BatchPlus.Material.Query
             if (reader.Read())
             {
                 timestamp = (DateTime) reader[this.m_strLocalTimestampField];
-                flag = true;
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
 
         /// <summary>
@@ -62,42 +62,42 @@ namespace BelneLia.BatchPlus.Material.Query
             return dataSet.Tables[this.m_strTableName].Rows.Count;
         }
 
-        public bool IsEquipmentImported(int nServerEquipmentID)
+        public bool IsMaterialImported(int nServerMaterialID)
         {
-            bool flag = false;
+            bool bResult = false;
             OleDbCommand selectCommand = new OleDbCommand("SELECT * FROM " + this.m_strTableName + " WHERE " + this.m_strServerIdField + " = ?", this.m_connection, this.m_transaction);
-            selectCommand.Parameters.Add(this.m_strServerIdField, OleDbType.Integer).Value = nServerEquipmentID;
+            selectCommand.Parameters.Add(this.m_strServerIdField, OleDbType.Integer).Value = nServerMaterialID;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             if (reader.Read())
             {
-                flag = true;
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
 
         /// <summary>
         /// Only the first matching row is used; nLocalID stays -1 when none is found.
         /// </summary>
-        public bool IsEquipmentImported(int nServerEquipmentID, out int nLocalID)
+        public bool IsMaterialImported(int nServerMaterialID, out int nLocalID)
         {
-            bool flag = false;
+            bool bResult = false;
             nLocalID = -1;
             OleDbCommand selectCommand = new OleDbCommand("SELECT * FROM " + this.m_strTableName + " WHERE " + this.m_strServerIdField + " = ?", this.m_connection, this.m_transaction);
-            selectCommand.Parameters.Add(this.m_strServerIdField, OleDbType.Integer).Value = nServerEquipmentID;
+            selectCommand.Parameters.Add(this.m_strServerIdField, OleDbType.Integer).Value = nServerMaterialID;
             OleDbDataReader reader = selectCommand.ExecuteReader();
             if (reader.Read())
             {
                 nLocalID = (int) reader[this.m_strLocalIdField];
-                flag = true;
+                bResult = true;
             }
             reader.Close();
-            return flag;
+            return bResult;
         }
 
         public bool LoadUpdateInfo(out int[] nBatchPlusIDs, out string[] strBatchPlusNames, out DateTime[] localTimestamps, out int[] nServerIDs, out string[] strDataBanks)
         {
-            bool flag = false;
+            bool bResult = false;
             nBatchPlusIDs = null;
             strBatchPlusNames = null;
             localTimestamps = null;
@@ -107,27 +107,27 @@ namespace BelneLia.BatchPlus.Material.Query
             // Rows are buffered into a DataSet first, so the per-row name lookups below can run on
             // the same connection without an open reader.
             new OleDbDataAdapter(new OleDbCommand("SELECT * FROM " + this.m_strTableName, this.m_connection, this.m_transaction)).Fill(dataSet, this.m_strTableName);
-            int count = dataSet.Tables[this.m_strTableName].Rows.Count;
-            if (count == 0)
+            int nCount = dataSet.Tables[this.m_strTableName].Rows.Count;
+            if (nCount == 0)
             {
-                return flag;
+                return bResult;
             }
-            nBatchPlusIDs = new int[count];
-            strBatchPlusNames = new string[count];
-            localTimestamps = new DateTime[count];
-            nServerIDs = new int[count];
-            strDataBanks = new string[count];
-            int num2 = 0;
+            nBatchPlusIDs = new int[nCount];
+            strBatchPlusNames = new string[nCount];
+            localTimestamps = new DateTime[nCount];
+            nServerIDs = new int[nCount];
+            strDataBanks = new string[nCount];
+            int nIndex = 0;
             foreach (DataRow row in dataSet.Tables[this.m_strTableName].Rows)
             {
-                nBatchPlusIDs[num2] = (int) row[this.m_strLocalIdField];
+                nBatchPlusIDs[nIndex] = (int) row[this.m_strLocalIdField];
                 // Null when the local material no longer exists; the row is still kept.
-                strBatchPlusNames[num2] = this.m_commonTableQuery.QueryNameByID(nBatchPlusIDs[num2]);
-                localTimestamps[num2] = (DateTime) row[this.m_strLocalTimestampField];
-                nServerIDs[num2] = (int) row[this.m_strServerIdField];
+                strBatchPlusNames[nIndex] = this.m_commonTableQuery.QueryNameByID(nBatchPlusIDs[nIndex]);
+                localTimestamps[nIndex] = (DateTime) row[this.m_strLocalTimestampField];
+                nServerIDs[nIndex] = (int) row[this.m_strServerIdField];
                 // The casts throw if a data bank or timestamp is DBNull.
-                strDataBanks[num2] = (string) row[this.m_strDataBankField];
-                num2++;
+                strDataBanks[nIndex] = (string) row[this.m_strDataBankField];
+                nIndex++;
             }
             return true;
         }
