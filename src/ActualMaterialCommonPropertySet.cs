@@ -23,8 +23,8 @@ public class ActualMaterialCommonPropertySet : IPropertySet
     {
 		// Column names come from the property string table, so ID 900 is the material ID column
 		// and 901 the name column; these must match the table schema.
-		string strCMID = MaterialPropertyStringTable.GetMaterialPropertyName(900);
-		string strCMName = MaterialPropertyStringTable.GetMaterialPropertyName(901);
+		string strCMID = MaterialPropertyStringTable.GetMaterialPropertyName(MaterialPropertyConst.MATERIAL_COMMONPROPERTY_PROPERTY_MATERIAL_ID);
+		string strCMName = MaterialPropertyStringTable.GetMaterialPropertyName(MaterialPropertyConst.MATERIAL_COMMONPROPERTY_PROPERTY_MATERIAL_NAME);
 
         // OLE DB binds "?" placeholders by position, not by name, so the parameters below must be
         // added in the same order as the columns.
@@ -42,7 +42,7 @@ public class ActualMaterialCommonPropertySet : IPropertySet
 
     public void DeleteRecord(int nComponentID)
     {
-		string strComponentID = MaterialPropertyStringTable.GetMaterialPropertyName(900);
+		string strComponentID = MaterialPropertyStringTable.GetMaterialPropertyName(MaterialPropertyConst.MATERIAL_COMMONPROPERTY_PROPERTY_MATERIAL_ID);
 
 		OleDbCommand cmdMaterialCommonDelete = new OleDbCommand("DELETE FROM " + STR_TABLE_NAME + " WHERE " + strComponentID + " = ?", m_dbConnection);
 		cmdMaterialCommonDelete.Parameters.Add(strComponentID, OleDbType.Integer).Value = nComponentID;
@@ -61,7 +61,7 @@ public class ActualMaterialCommonPropertySet : IPropertySet
 			return;
         }
 
-		string strComponentID = MaterialPropertyStringTable.GetMaterialPropertyName(900);
+		string strComponentID = MaterialPropertyStringTable.GetMaterialPropertyName(MaterialPropertyConst.MATERIAL_COMMONPROPERTY_PROPERTY_MATERIAL_ID);
  
 		// The property ID picks the column name, so each ID routed here must map to a real column
 		// of this table.

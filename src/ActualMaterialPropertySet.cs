@@ -53,7 +53,7 @@ namespace BelneLia.BatchPlus {
 		
 		public void DeleteRecord(int nComponentID)
 		{
-			string strComponentID = MaterialPropertyStringTable.GetMaterialPropertyName(900);
+			string strComponentID = MaterialPropertyStringTable.GetMaterialPropertyName(MaterialPropertyConst.MATERIAL_COMMONPROPERTY_PROPERTY_MATERIAL_ID);
 
 			OleDbCommand cmdMaterialPropertyDelete = new OleDbCommand("DELETE FROM " + STR_TABLE_NAME + " WHERE " + strComponentID + " = ?", m_dbConnection);
 			cmdMaterialPropertyDelete.Parameters.Add(strComponentID, OleDbType.Integer).Value = nComponentID;
@@ -164,7 +164,7 @@ namespace BelneLia.BatchPlus {
 			} else {
 				// A named property outside the built-in range must carry ID 1000, and anything
 				// else is rejected.
-				if (property.PropertyID != 1000) {
+				if (property.PropertyID != MaterialPropertyConst.CUSTOM_PROPERTY_MIN_ID) {
 					System.Text.StringBuilder sb = new System.Text.StringBuilder();
 					sb.Append("Undefined property found. Property ID: ");
 					sb.Append(property.PropertyID.ToString());
@@ -191,7 +191,7 @@ namespace BelneLia.BatchPlus {
 
 			// Only ID 1000 carries a packed CustomProperty value; for any other ID the outputs
 			// stay -1 and null.
-			if (1000 != property.PropertyID)
+			if (MaterialPropertyConst.CUSTOM_PROPERTY_MIN_ID != property.PropertyID)
 				return;
 
 			CustomProperty cp = new CustomProperty();

@@ -70,7 +70,7 @@ namespace BelneLia.BatchPlus {
 		public void UpdateProperty(int nComponentID, IProperty property)
 		{
 			// Only property 922 carries mixture data; any other ID is ignored.
-			if (property.PropertyID != 922)
+			if (property.PropertyID != MaterialPropertyConst.MATERIAL_COMPOSITION)
 				return;
 			
 			// The value must be a MaterialMixtureInfo; any other type throws InvalidCastException

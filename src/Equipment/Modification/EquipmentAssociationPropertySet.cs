@@ -68,8 +68,8 @@ namespace BelneLia.BatchPlus.Equipment.Modification
             {
                 return;
             }
-            // Property 446 is ignored here.
-            if (446 == property.PropertyID)
+            // The document code is ignored here.
+            if (EquipPropertyConst.EQUIPMENT_PROPERTY_DOCCODE == property.PropertyID)
             {
                 return;
             }

@@ -123,7 +123,7 @@ namespace BelneLia.BatchPlus.Equipment.Modification
 
             // The class ID may arrive as a full custom class that first has to be stored, so it is
             // converted to an ID before the update.
-            if (422 == property.PropertyID)
+            if (EquipPropertyConst.EQUIPMENT_PROPERTY_CAPABILITY_ID == property.PropertyID)
             {
                 CheckCustomClass(property, out objRealValue);
             }

@@ -73,7 +73,7 @@ namespace BelneLia.BatchPlus.Equipment.Modification
             if (!IsCustomProperty(property, out nProjectPropertyID, out strPropertyName, out objPropertyValue))
             {
                 objPropertyValue = property.PropertyValue;
-                nProjectPropertyID = (Int32)(property.PropertyID);
+                nProjectPropertyID = property.PropertyID;
 
                 if (!m_localQuery.GetEquipPropertyName(nProjectPropertyID, out strPropertyName))
                 {

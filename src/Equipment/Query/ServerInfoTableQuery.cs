@@ -118,8 +118,7 @@ namespace BelneLia.BatchPlus.Equipment.Query
             OleDbCommand command = new OleDbCommand("SELECT *" +
                 " FROM " + m_strTableName +
                 " WHERE " + m_strServerIdField + " = ?", m_connection, m_transaction);
-            OleDbParameter parameter = new OleDbParameter();
-            parameter = command.Parameters.Add(m_strServerIdField, OleDbType.Integer);
+            OleDbParameter parameter = command.Parameters.Add(m_strServerIdField, OleDbType.Integer);
             parameter.Value = nServerEquipmentID;
             OleDbDataReader reader = command.ExecuteReader();
             if (reader.Read())
