@@ -55,17 +55,17 @@ namespace BelneLia.BatchPlus.Equipment.Modification
 
             foreach (Int32 subEquipmentID in nArrayEquip)
             {
-                Int32 nClassID;
+                Int32 nLocalID;
                 string strEquipName;
                 bool bIsConditional;
-                // The class ID from the pool manager is stored, not the member ID itself. Members
+                // The local ID from the pool manager is stored, not the member ID as given. Members
                 // the manager cannot resolve are logged and skipped, so the pool may end up
                 // partial.
-                if(poolManager.LoadChildInfo(nComponentID,subEquipmentID, out nClassID, out strEquipName, out bIsConditional))
+                if(poolManager.LoadChildInfo(nComponentID,subEquipmentID, out nLocalID, out strEquipName, out bIsConditional))
                 {
                      OleDbCommand cmd = new OleDbCommand(strCommandText, m_connection, m_transaction);
                      cmd.Parameters.Add("EquipmentPoolID", OleDbType.Integer).Value = nComponentID;
-                     cmd.Parameters.Add("EquipmentID", OleDbType.Integer).Value = nClassID;
+                     cmd.Parameters.Add("EquipmentID", OleDbType.Integer).Value = nLocalID;
                      cmd.ExecuteNonQuery();                    
                 }
                 else
