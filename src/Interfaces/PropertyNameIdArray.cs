@@ -56,7 +56,7 @@ namespace BelneLia.BatchPlus.Interfaces
             {
                 // MaterialID is tested first and answered in the else branch with 900; every other
                 // name falls through the chain below.
-                if (!(strPropertyName == "MaterialID"))
+                if (strPropertyName != "MaterialID")
                 {
                     if (strPropertyName == "MaterialName")
                     {
